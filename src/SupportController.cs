@@ -1,0 +1,26 @@
+using UnityEngine;
+
+public class SupportController : MonoBehaviour
+{
+	[SerializeField]
+	private Transform Moving;
+
+	private void Start()
+	{
+		Place(base.transform.position);
+	}
+
+	/// <summary>
+	/// The moving part shows only for supports higher than 5 and is always pinned to world height
+	/// -0.7.
+	/// </summary>
+	public void Place(Vector3 pos)
+	{
+		base.transform.position = pos;
+		if ((bool)Moving)
+		{
+			Moving.gameObject.SetActive(base.transform.position.y > 5f);
+			Moving.transform.position = new Vector3(Moving.transform.position.x, -0.7f, Moving.transform.position.z);
+		}
+	}
+}
