@@ -23,8 +23,6 @@ public class RollercoasterNode : MonoBehaviour
 
 	private RollercoasterNode previousNode;
 
-	private Transform end;
-
 	public bool IsFinalized { get; private set; }
 
 	public float GetLength()
@@ -55,6 +53,7 @@ public class RollercoasterNode : MonoBehaviour
 	/// </summary>
 	public Transform GetEnd()
 	{
+		Transform end = base.transform.Find("End");
 		if (end == null)
 		{
 			end = new GameObject("End").transform;
