@@ -202,12 +202,11 @@ namespace UnityEngine
 		public Material material;
 	}
 
-	/// <summary>Nothing is drawn: Play only marks the system as playing.</summary>
+	/// <summary>Nothing is drawn, so there are no particles to clear or emit.</summary>
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
 		public void Clear() { }
-		public void Play() => isPlaying = true;
+		public void Play() { }
 	}
 
 	public class Texture2D : Object
