@@ -184,18 +184,6 @@ public class LevelController : MonoBehaviour
             return;
         }
 
-        // A type whose UsedCount has reached Count is refused silently. Types not listed have no
-        // budget.
-        for (int i = 0; i < levelInfo.Nodes.Length; i++) {
-            if (node.IsSameType(levelInfo.Nodes[i].Node)) {
-                if (levelInfo.Nodes[i].UsedCount >= levelInfo.Nodes[i].Count) {
-                    return;
-                }
-                levelInfo.Nodes[i].UsedCount++;
-                break;
-            }
-        }
-
         Transform nodeStart;
         if (nodes.Count > 0) {
             nodeStart = nodes.Last.Value.GetEnd();
@@ -206,6 +194,18 @@ public class LevelController : MonoBehaviour
             }
         } else {
             nodeStart = StartNode.GetEnd();
+        }
+
+        // A type whose UsedCount has reached Count is refused silently. Types not listed have no
+        // budget.
+        for (int i = 0; i < levelInfo.Nodes.Length; i++) {
+            if (node.IsSameType(levelInfo.Nodes[i].Node)) {
+                if (levelInfo.Nodes[i].UsedCount >= levelInfo.Nodes[i].Count) {
+                    return;
+                }
+                levelInfo.Nodes[i].UsedCount++;
+                break;
+            }
         }
 
         GameObject go = Instantiate(node.gameObject);

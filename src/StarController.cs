@@ -47,8 +47,8 @@ public class StarController : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Returns true only when the star is not already marked collected. The mesh is hidden either
-	/// way.
+	/// Returns true only when the star is not already marked collected, and marks it. The mesh is
+	/// hidden either way.
 	/// </summary>
 	public bool Collect()
 	{
@@ -57,6 +57,7 @@ public class StarController : MonoBehaviour
 		{
 			return false;
 		}
+		IsCollected = true;
 		if (tween != null)
 		{
 			tween.Kill();
