@@ -161,7 +161,7 @@ public static class StandIn
 			for (int j = i + 1; j < colliders.Length; j++)
 			{
 				SphereCollider a = colliders[i], b = colliders[j];
-				Vector3 distance = a.transform.position + a.transform.rotation * a.center - b.transform.position - b.transform.rotation * b.center;
+				Vector3 distance = a.transform.position - b.transform.position;
 				bool overlap = (a.isTrigger || b.isTrigger) && distance.magnitude < a.radius + b.radius;
 				if (!overlap)
 				{
