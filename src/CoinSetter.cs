@@ -47,9 +47,9 @@ public class CoinSetter : MonoBehaviour
             // The interval splits into the time before the doubler window, inside it and after it.
             long diffStart = Max(0, Math.Min(currentTime, doublerStartTime) - lastTime);
             long diffForDoublerApplied = Max(0, Math.Min(currentTime, doublerEndTime) - Max(lastTime, doublerStartTime));
-            long diffForDoublerDisplied = Max(0, currentTime - Max(lastTime, doublerEndTime));
+            long diffAfterDoubler = Max(0, currentTime - Max(lastTime, doublerEndTime));
 
-            coins += parks[p].GetCoinsPerSeconds() * diffForDoublerDisplied + parks[p].GetCoinsPerSeconds() * diffStart;
+            coins += parks[p].GetCoinsPerSeconds() * diffAfterDoubler + parks[p].GetCoinsPerSeconds() * diffStart;
             coins += parks[p].GetCoinsPerSeconds() * diffForDoublerApplied * Constants.DoublerForParkVideo;
         }
 

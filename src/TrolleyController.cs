@@ -33,7 +33,7 @@ public class TrolleyController : MonoBehaviour
 
 	private Vector3 velocity;
 
-	private float tirstTimeInFlightMode;
+	private float firstTimeInFlightMode;
 
 	public event Action OnFailed;
 
@@ -137,10 +137,10 @@ public class TrolleyController : MonoBehaviour
 		{
 			// A start time of 1 or less is treated as "not in flight". The run fails after 3
 			// seconds airborne or once the car drops below y -10.
-			bool isFlightTimedOut = tirstTimeInFlightMode > 1f && Time.time - tirstTimeInFlightMode > 3f;
+			bool isFlightTimedOut = firstTimeInFlightMode > 1f && Time.time - firstTimeInFlightMode > 3f;
 			if (isFlightTimedOut || base.transform.position.y < -10f)
 			{
-				tirstTimeInFlightMode = 0f;
+				firstTimeInFlightMode = 0f;
 				isLaunched = false;
 				if (this.OnFailed != null)
 				{
@@ -160,7 +160,7 @@ public class TrolleyController : MonoBehaviour
 			// push and a random yaw spin added.
 			Body.velocity = velocity * 50f + new Vector3(0f, -5f, 0f);
 			Body.angularVelocity = new Vector3(0f, UnityEngine.Random.Range(-30, 30), 0f);
-			tirstTimeInFlightMode = Time.time;
+			firstTimeInFlightMode = Time.time;
 		}
 	}
 
