@@ -56,7 +56,7 @@ public static class LevelHintController
 			}
 			break;
 		}
-		for (int i = matchedCount; i < Mathf.Min(levelInfo.CorrectWay.Length, matchedCount + 3); i++)
+		for (int i = matchedCount; i < Mathf.Min(levelInfo.CorrectWay.Length, matchedCount + HintSize); i++)
 		{
 			GameObject prefab = LevelHintController.FindPrefabFor(levelInfo.CorrectWay[i]);
 			GameObject hintObject = Object.Instantiate(prefab);
