@@ -63,14 +63,12 @@ public class NotificationsController : MonoBehaviour
 			{
 				continue;
 			}
-			long coins = PlayerData.Coins;
-			long missingCoins = (long)parksCollection[j].Price - coins;
+			long missingCoins = parksCollection[j].Price - PlayerData.Coins;
 			if (missingCoins > 0)
 			{
 				// Example: 5000 coins missing at 50 coins per second gives a notification 100
 				// seconds later.
-				long seconds = Mathf.RoundToInt((float)missingCoins / coinsPerSecond);
-				return seconds;
+				return Mathf.RoundToInt(missingCoins / coinsPerSecond);
 			}
 			// If the first candidate park is already affordable, nothing is scheduled, even when
 			// later parks are not.

@@ -106,13 +106,13 @@ public class ParkInfo : ScriptableObject
 			{
 				// Integer division: 25 pieces earn 2 coins per second, and fewer than 10 earn
 				// nothing.
-				coinsPerSecond = (float)(coinsPerSecond + (float)(Levels[i].CreatedInfo.Nodes.Length / 10));
+				coinsPerSecond += Levels[i].CreatedInfo.Nodes.Length / 10;
 			}
 			else
 			{
 				// Each star earns a quarter of the level's rate. Example: 100 with 3 stars gives
 				// 75.
-				coinsPerSecond += Levels[i].CoinsPerSeconds / 4f * (float)Levels[i].GetSaveInfo().StarsCount;
+				coinsPerSecond += Levels[i].CoinsPerSeconds / 4f * Levels[i].GetSaveInfo().StarsCount;
 			}
 		}
 		return coinsPerSecond;
