@@ -14,11 +14,11 @@ public class GameSaverController : MonoBehaviour
 	{
 		if (instance != null && !object.ReferenceEquals(instance, this))
 		{
-			UnityEngine.Object.Destroy(base.gameObject);
+			Destroy(gameObject);
 			return;
 		}
 		instance = this;
-		UnityEngine.Object.DontDestroyOnLoad(base.gameObject);
+		DontDestroyOnLoad(gameObject);
 		PlayerData.Init();
 	}
 

@@ -19,12 +19,12 @@ public static class LevelHintController
 			// dropping the references.
 			Object.Destroy(node.gameObject);
 		}
-		LevelHintController.hintNodes.Clear();
+		hintNodes.Clear();
 	}
 
 	public static bool CanMakeHint(LevelInfo levelInfo, LinkedList<RollercoasterNode> nodes)
 	{
-		if (LevelHintController.hintNodes.Count > 0)
+		if (hintNodes.Count > 0)
 		{
 			return false;
 		}
@@ -38,7 +38,7 @@ public static class LevelHintController
 
 	public static void CreateHint(LevelInfo levelInfo, LinkedList<RollercoasterNode> nodes, RollercoasterNode firstNode)
 	{
-		if (!LevelHintController.CanMakeHint(levelInfo, nodes))
+		if (!CanMakeHint(levelInfo, nodes))
 		{
 			return;
 		}
@@ -58,20 +58,20 @@ public static class LevelHintController
 		}
 		for (int i = matchedCount; i < Mathf.Min(levelInfo.CorrectWay.Length, matchedCount + HintSize); i++)
 		{
-			GameObject prefab = LevelHintController.FindPrefabFor(levelInfo.CorrectWay[i]);
+			GameObject prefab = FindPrefabFor(levelInfo.CorrectWay[i]);
 			GameObject hintObject = Object.Instantiate(prefab);
 			RollercoasterNode hintNode = hintObject.GetComponent<RollercoasterNode>();
 			// Each hint piece starts at the end of the previous one, so the chain continues from
 			// the last matched piece, or from firstNode when nothing matched.
 			hintNode.Init(lastNode.GetEnd());
-			LevelHintController.hintNodes.AddLast(hintNode);
+			hintNodes.AddLast(hintNode);
 			lastNode = hintNode;
 		}
 	}
 
 	public static bool CheckAndResetHint(LinkedList<RollercoasterNode> nodes)
 	{
-		if (LevelHintController.hintNodes.Count == 0)
+		if (hintNodes.Count == 0)
 		{
 			return false;
 		}
@@ -81,9 +81,9 @@ public static class LevelHintController
 		}
 		// The hint counts as followed once the track's last end is within 0.1 units of the hint's
 		// last end; 0.01 is the squared distance.
-		if ((nodes.Last.Value.GetEnd().position - LevelHintController.hintNodes.Last.Value.GetEnd().position).sqrMagnitude < 0.01f)
+		if ((nodes.Last.Value.GetEnd().position - hintNodes.Last.Value.GetEnd().position).sqrMagnitude < 0.01f)
 		{
-			LevelHintController.Reset();
+			Reset();
 			return true;
 		}
 		return false;

@@ -120,7 +120,7 @@ public class LevelInfo : ScriptableObject
 	{
 		for (int i = 0; i < PlayerData.LevelsProgress.Count; i++)
 		{
-			if (string.Equals(PlayerData.LevelsProgress[i].Title, base.name))
+			if (string.Equals(PlayerData.LevelsProgress[i].Title, name))
 			{
 				saveInfo = PlayerData.LevelsProgress[i];
 				return saveInfo;
@@ -128,7 +128,7 @@ public class LevelInfo : ScriptableObject
 		}
 		saveInfo = new LevelSaveInfo
 		{
-			Title = base.name
+			Title = name
 		};
 		PlayerData.LevelsProgress.Add(saveInfo);
 		return saveInfo;
@@ -140,7 +140,7 @@ public class LevelInfo : ScriptableObject
 	/// </summary>
 	public static LevelInfo Generate(LevelInfo template, LevelInfoCreated createdInfo, ParkInfo parkInfo)
 	{
-		LevelInfo levelInfo = UnityEngine.Object.Instantiate(template);
+		LevelInfo levelInfo = Instantiate(template);
 		levelInfo.ParkInfo = parkInfo;
 		levelInfo.SceneName = createdInfo.ScneneName;
 		levelInfo.IsInGameEditorLevel = true;

@@ -142,7 +142,7 @@ public class ParkInfo : ScriptableObject
 	{
 		for (int i = 0; i < Dordevel.PlayerData.ParksSaves.Count; i++)
 		{
-			if (string.Equals(Dordevel.PlayerData.ParksSaves[i].Title, base.name))
+			if (string.Equals(Dordevel.PlayerData.ParksSaves[i].Title, name))
 			{
 				saveInfo = Dordevel.PlayerData.ParksSaves[i];
 				return saveInfo;
@@ -150,7 +150,7 @@ public class ParkInfo : ScriptableObject
 		}
 		saveInfo = new ParkSaveInfo
 		{
-			Title = base.name,
+			Title = name,
 			LastTimeDoubled = 0L
 		};
 		Dordevel.PlayerData.ParksSaves.Add(saveInfo);

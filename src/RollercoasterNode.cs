@@ -32,7 +32,7 @@ public class RollercoasterNode : MonoBehaviour
 
 	public Quaternion GetRotationAt(float position)
 	{
-		return base.transform.rotation * Quaternion.Euler(-Slope * position / Length, Turn * position / Length, 0f);
+		return transform.rotation * Quaternion.Euler(-Slope * position / Length, Turn * position / Length, 0f);
 	}
 
 	/// <summary>
@@ -40,7 +40,7 @@ public class RollercoasterNode : MonoBehaviour
 	/// </summary>
 	public Vector3 GetPositionAt(float position)
 	{
-		Vector3 result = base.transform.position;
+		Vector3 result = transform.position;
 		for (int i = 0; i < 10; i++)
 		{
 			result += GetRotationAt(position * (i + 0.5f) / 10f) * Vector3.forward * (position / 10f);
@@ -53,11 +53,11 @@ public class RollercoasterNode : MonoBehaviour
 	/// </summary>
 	public Transform GetEnd()
 	{
-		Transform end = base.transform.Find("End");
+		Transform end = transform.Find("End");
 		if (end == null)
 		{
 			end = new GameObject("End").transform;
-			end.parent = base.transform;
+			end.parent = transform;
 		}
 		end.position = GetPositionAt(Length);
 		end.rotation = GetRotationAt(Length);
@@ -66,8 +66,8 @@ public class RollercoasterNode : MonoBehaviour
 
 	public void Init(Transform start)
 	{
-		base.transform.position = start.position;
-		base.transform.rotation = start.rotation;
+		transform.position = start.position;
+		transform.rotation = start.rotation;
 	}
 
 	public void SetNextNode(RollercoasterNode node)
@@ -105,7 +105,7 @@ public class RollercoasterNode : MonoBehaviour
 	{
 		if (Support != null && Support.gameObject.activeSelf)
 		{
-			Support.Place(base.transform.position);
+			Support.Place(transform.position);
 		}
 	}
 

@@ -67,7 +67,7 @@ public class StarController : MonoBehaviour
 		Particles.Clear();
 		Particles.Play();
 		// The delay lets the particle burst play before the object goes.
-		Object.Destroy(base.gameObject, 0.5f);
+		Destroy(gameObject, 0.5f);
 		return true;
 	}
 }

@@ -7,7 +7,7 @@ public class SupportController : MonoBehaviour
 
 	private void Start()
 	{
-		Place(base.transform.position);
+		Place(transform.position);
 	}
 
 	/// <summary>
@@ -16,10 +16,10 @@ public class SupportController : MonoBehaviour
 	/// </summary>
 	public void Place(Vector3 pos)
 	{
-		base.transform.position = pos;
-		if ((bool)Moving)
+		transform.position = pos;
+		if (Moving != null)
 		{
-			Moving.gameObject.SetActive(base.transform.position.y > 5f);
+			Moving.gameObject.SetActive(transform.position.y > 5f);
 			Moving.transform.position = new Vector3(Moving.transform.position.x, -0.7f, Moving.transform.position.z);
 		}
 	}

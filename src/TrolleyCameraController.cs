@@ -10,10 +10,10 @@ public class TrolleyCameraController : MonoBehaviour
 	/// </summary>
 	private void LateUpdate()
 	{
-		if (!(target == null))
+		if (target != null)
 		{
-			base.transform.rotation = Quaternion.Lerp(base.transform.rotation, target.rotation, 0.2f);
-			base.transform.position = target.position;
+			transform.rotation = Quaternion.Lerp(transform.rotation, target.rotation, 0.2f);
+			transform.position = target.position;
 		}
 	}
 
@@ -25,11 +25,11 @@ public class TrolleyCameraController : MonoBehaviour
 
 	public void SetCameraEnabled(bool enabled)
 	{
-		base.gameObject.SetActive(enabled);
+		gameObject.SetActive(enabled);
 	}
 
 	public bool IsCameraEnabled()
 	{
-		return base.gameObject.activeSelf;
+		return gameObject.activeSelf;
 	}
 }

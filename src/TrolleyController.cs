@@ -52,8 +52,8 @@ public class TrolleyController : MonoBehaviour
 	{
 		if (camera == null)
 		{
-			camera = UnityEngine.Object.Instantiate(CameraPrefab.gameObject).GetComponent<TrolleyCameraController>();
-			camera.SetTargetTransform(base.transform);
+			camera = Instantiate(CameraPrefab.gameObject).GetComponent<TrolleyCameraController>();
+			camera.SetTargetTransform(transform);
 		}
 		return camera;
 	}
@@ -66,7 +66,7 @@ public class TrolleyController : MonoBehaviour
 			{
 				// Nose-down track speeds the car up and nose-up slows it. The 0.1 bias makes flat
 				// track gain speed slowly. Speed stays within 0.3 to 4.
-				acceleration = 0f - (Body.transform.forward.y - 0.1f) * Time.deltaTime;
+				acceleration = -(Body.transform.forward.y - 0.1f) * Time.deltaTime;
 				speed = Mathf.Clamp(speed + acceleration, 0.3f, 4f);
 			}
 			else
@@ -95,7 +95,7 @@ public class TrolleyController : MonoBehaviour
 				velocity = node.GetPositionAt(posInNode) - Body.position;
 				Body.transform.position = node.GetPositionAt(posInNode);
 				Body.transform.rotation = node.GetRotationAt(posInNode);
-				if ((bool)Wagon)
+				if (Wagon != null)
 				{
 					// Places the wagon WagonOffset behind the car along the track, walking back
 					// through lastNodes. If the history runs out, it falls back to a straight
@@ -114,7 +114,7 @@ public class TrolleyController : MonoBehaviour
 					}
 					if (wagonNode == null)
 					{
-						Wagon.position = Body.transform.position + new Vector3(0f, 0f, 0f - WagonOffset);
+						Wagon.position = Body.transform.position + new Vector3(0f, 0f, -WagonOffset);
 						Wagon.rotation = Body.transform.rotation;
 					}
 					else
@@ -138,7 +138,7 @@ public class TrolleyController : MonoBehaviour
 			// A start time of 1 or less is treated as "not in flight". The run fails after 3
 			// seconds airborne or once the car drops below y -10.
 			bool isFlightTimedOut = firstTimeInFlightMode > 1f && Time.time - firstTimeInFlightMode > 3f;
-			if (isFlightTimedOut || base.transform.position.y < -10f)
+			if (isFlightTimedOut || transform.position.y < -10f)
 			{
 				firstTimeInFlightMode = 0f;
 				isLaunched = false;
@@ -171,9 +171,9 @@ public class TrolleyController : MonoBehaviour
 		posInNode = 0f;
 		Body.transform.position = node.GetPositionAt(posInNode);
 		Body.transform.rotation = node.GetRotationAt(posInNode);
-		if ((bool)Wagon)
+		if (Wagon != null)
 		{
-			Wagon.position = Body.transform.position + new Vector3(0f, 0f, 0f - WagonOffset);
+			Wagon.position = Body.transform.position + new Vector3(0f, 0f, -WagonOffset);
 			Wagon.rotation = Body.transform.rotation;
 		}
 		Body.isKinematic = true;

@@ -10,12 +10,12 @@ namespace Dordevel.UI
 	{
 		public virtual void Show(params object[] args)
 		{
-			base.gameObject.SetActive(true);
+			gameObject.SetActive(true);
 		}
 
 		protected virtual void Hide()
 		{
-			base.gameObject.SetActive(false);
+			gameObject.SetActive(false);
 		}
 
 		internal void HideScreen()
@@ -28,7 +28,7 @@ namespace Dordevel.UI
 		/// </summary>
 		public virtual void Return()
 		{
-			base.gameObject.SetActive(true);
+			gameObject.SetActive(true);
 		}
 
 		public virtual void OnBackPressed()
