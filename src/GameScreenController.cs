@@ -11,8 +11,6 @@ public class GameScreenController : AbstractScreen
 
 	private CameraController mainCamera;
 
-	private TrolleyController trolley;
-
 	/// <summary>
 	/// args[0] is the LevelInfo to play.
 	/// </summary>
@@ -27,7 +25,6 @@ public class GameScreenController : AbstractScreen
 	public void ConnectWithGameObjects(CameraController mainCamera, TrolleyController trolley)
 	{
 		this.mainCamera = mainCamera;
-		this.trolley = trolley;
 	}
 
 	public void OnSucceed(int stars)
